@@ -13,6 +13,7 @@ public class sessionManager : MonoBehaviour {
 	public saveData gameData;
 	// Use this for initialization
 	void Start () {
+		gameData.loadScene ();
 		// Only one object of each pair is activated here, so the other must start inactive in the
 		// scene. A missing "saveScene" key reads 0.
 		if (PlayerPrefs.GetInt ("saveScene") >= ses2unlockScene) {
