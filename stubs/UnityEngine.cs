@@ -46,7 +46,7 @@ namespace UnityEngine {
 			return component;
 		}
 
-		public void SendMessage (string methodName, object value = null) {
+		public void SendMessage (string methodName, object value) {
 			foreach (Component c in components.ToList ()) c.Receive (methodName, value);
 		}
 
