@@ -9,12 +9,15 @@ public class admobAds : MonoBehaviour {
 	private AdRequest request;
 
 	/// <summary>
-	/// Each call creates a new BannerView and replaces the reference to the previous one.
+	/// Each call destroys the previous BannerView, if any, and creates a new one in its place.
 	/// </summary>
 	private void RequestBanner()
 	{
 		string adUnitId = "ca-app-pub-0000000000000000/BANNER_AD_UNIT_ID";
 
+		if (bannerView != null) {
+			bannerView.Destroy ();
+		}
 		bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
 		// Create an empty ad request.
 		request = new AdRequest.Builder().Build();

@@ -21,6 +21,7 @@ namespace GoogleMobileAds.Api {
 		public void LoadAd (AdRequest request) => Console.WriteLine ("ad: banner " + adUnitId + " loaded");
 		public void Show () => Console.WriteLine ("ad: banner " + adUnitId + " shown");
 		public void Hide () => Console.WriteLine ("ad: banner " + adUnitId + " hidden");
+		public void Destroy () => Console.WriteLine ("ad: banner " + adUnitId + " destroyed");
 	}
 
 	public class InterstitialAd {

@@ -109,6 +109,7 @@ public class jobTests : IDisposable {
 		Assert.Contains ("banner", printed (restart));
 		Assert.Matches ("(?s)banner.* shown.*banner.* hidden.*interstitial.* loaded.*interstitial.* shown",
 			run ("call adsManager BannerShow", "call adsManager BannerHide", "call adsManager loadFullScreeAd", "call adsManager showFullScreenAd"));
+		Assert.Matches ("(?s)banner.* destroyed.*banner.* loaded", run ("call adsManager LoadBannerAd"));
 	}
 
 	[Fact]
