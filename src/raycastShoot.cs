@@ -81,7 +81,7 @@ public class raycastShoot : MonoBehaviour {
 			// z of the target midpoint. It turns toward the midpoint by at most 100 degrees per
 			// second.
 			if(transform.position.z < targetMidlePointObj.transform.position.z-5){
-				transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + (0.02f));
+				transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + 0.02f);
 				Quaternion OriginalLocal_Rot = Quaternion.LookRotation(targetMidlePointObj.transform.position-this.transform.position);
 				this.transform.rotation = Quaternion.RotateTowards(this.transform.rotation,OriginalLocal_Rot, Time.deltaTime*100);
 			}
@@ -216,7 +216,7 @@ public class raycastShoot : MonoBehaviour {
 		if(Physics.Raycast (ray, out hit, 500)) {
 			hitPosition = hit.point;
 			if (throwBool) {
-				cloneArrow = (GameObject)Instantiate (theArrow, releasePos.transform.position, theArrow.transform.rotation);
+				cloneArrow = Instantiate (theArrow, releasePos.position, theArrow.transform.rotation);
 				throwBool = false;
 				theAnimator.SetBool ("throw", true);
 				theAnimator.SetBool ("turn", false);
@@ -285,7 +285,6 @@ public class raycastShoot : MonoBehaviour {
 	/// This needs a prior raycast that hit something, because hit.transform is null after a miss.
 	/// </summary>
 	public GameObject hitGameobject(){
-		GameObject hitObj = hit.transform.gameObject;
-		return hitObj ;
+		return hit.transform.gameObject;
 	}
 }

@@ -7,7 +7,7 @@ public class soundNmusic : MonoBehaviour {
 	private saveData gameData;
 	// Use this for initialization
 	void Start () {
-		gameData = GameObject.Find ("gameData").gameObject.GetComponent<saveData> ();
+		gameData = GameObject.Find ("gameData").GetComponent<saveData> ();
 	}
 
 	/// <summary>

@@ -31,7 +31,7 @@ public class spawnArray : MonoBehaviour {
 			if (i == 1&&isSpawn) {
 				isSpawn = false;
 				spawnTime = spawnTimeRat + Time.time;
-				GameObject targetSingleArrow = (GameObject)Instantiate (stillArray, hitObj.transform.position, stillArray.transform.rotation);
+				GameObject targetSingleArrow = Instantiate (stillArray, hitObj.transform.position, stillArray.transform.rotation);
 				targetSingleArrow.transform.parent = gameObject.transform;
 			}
 		}

@@ -28,7 +28,6 @@ namespace UnityEngine {
 		public Transform transform;
 		public List<Component> components = new List<Component> ();
 		public bool activeSelf { get; private set; } = true;
-		public GameObject gameObject => this;
 
 		public GameObject (string name) {
 			this.name = name;
