@@ -137,7 +137,7 @@ public class raycastShoot : MonoBehaviour {
 			if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject ()) {
 			} else {
 				scopeObj.SetActive (false);
-				if                  (throwBool) {
+				if (throwBool) {
 					GameObject.Find ("AudioManager").SendMessage ("Play", "arrowPul");
 				}
 			}
@@ -150,7 +150,7 @@ public class raycastShoot : MonoBehaviour {
 			if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject (Input.GetTouch(0).fingerId)) {
 			} else {
 				scopeObj.SetActive (false);
-				if                  (throwBool) {
+				if (throwBool) {
 					GameObject.Find ("AudioManager").SendMessage ("Play", "arrowPul");
 				}
 			}
