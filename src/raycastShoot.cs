@@ -82,8 +82,8 @@ public class raycastShoot : MonoBehaviour {
 			// second.
 			if(transform.position.z < targetMidlePointObj.transform.position.z-5){
 				transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + 0.02f);
-				Quaternion OriginalLocal_Rot = Quaternion.LookRotation(targetMidlePointObj.transform.position-this.transform.position);
-				this.transform.rotation = Quaternion.RotateTowards(this.transform.rotation,OriginalLocal_Rot, Time.deltaTime*100);
+				Quaternion targetRotation = Quaternion.LookRotation(targetMidlePointObj.transform.position-this.transform.position);
+				this.transform.rotation = Quaternion.RotateTowards(this.transform.rotation,targetRotation, Time.deltaTime*100);
 			}
 		}
 
@@ -101,11 +101,11 @@ public class raycastShoot : MonoBehaviour {
 					}
 					isStop = false;
 					cancelEffect.gameObject.SetActive (false);
-					TimeBarIncreas ();
+					TimeBarIncrease ();
 				}
 				cancelBTN.gameObject.SetActive (false);
 			} else {
-				TimeBarIncreas ();
+				TimeBarIncrease ();
 				if (!IsTimeOut && !isStop) {
 					releaseArrow ();		
 				} else {
@@ -127,7 +127,7 @@ public class raycastShoot : MonoBehaviour {
 					cancelBTN.gameObject.SetActive (true);
 					theAnimator.SetBool ("turn", true);
 				}
-				TimeBarDecreas ();
+				TimeBarDecrease ();
 				if (IsTimeOut) {
 					releaseArrow ();
 				}
@@ -167,7 +167,7 @@ public class raycastShoot : MonoBehaviour {
 					cancelBTN.gameObject.SetActive (true);
 					theAnimator.SetBool ("turn", true);
 				}
-				TimeBarDecreas ();
+				TimeBarDecrease ();
 				if (IsTimeOut) {
 					releaseArrow ();
 				}
@@ -185,11 +185,11 @@ public class raycastShoot : MonoBehaviour {
 					}
 					isStop = false;
 					cancelEffect.gameObject.SetActive (false);
-					TimeBarIncreas ();
+					TimeBarIncrease ();
 				}
 				cancelBTN.gameObject.SetActive (false);
 			} else {
-				TimeBarIncreas ();
+				TimeBarIncrease ();
 				// A timed-out or stopped draw fires nothing here. A timed-out draw already fired
 				// while held.
 				if (!IsTimeOut && !isStop) {
@@ -255,7 +255,7 @@ public class raycastShoot : MonoBehaviour {
 	/// The bar drains at twice real time, so with MaxHangtime 4 it empties after 2 seconds of
 	/// holding. On empty it sets IsTimeOut and refills in the same frame.
 	/// </summary>
-	void TimeBarDecreas(){
+	void TimeBarDecrease(){
 		if (currentHangTime > 0) {
 			timeBar.gameObject.SetActive (true);
 			currentHangTime -= (2*Time.deltaTime);
@@ -266,7 +266,7 @@ public class raycastShoot : MonoBehaviour {
 			currentHangTime = MaxHangtime;
 		}
 	}
-	void TimeBarIncreas(){
+	void TimeBarIncrease(){
 		currentHangTime = MaxHangtime;
 		timeBar.gameObject.SetActive (false);
 	}

@@ -13,12 +13,12 @@ public class reWardScript : MonoBehaviour {
 	public int dayNo;
 	int passDay;
 
-	private mainMenuManager theMenuManger;
+	private mainMenuManager theMenuManager;
 	private saveData gameData;
 	int rewardDay;
 
 	void Start () {
-		theMenuManger = GameObject.Find ("MainMenuManger").GetComponent<mainMenuManager> ();
+		theMenuManager = GameObject.Find ("MainMenuManger").GetComponent<mainMenuManager> ();
 		gameData = GameObject.Find ("gameData").GetComponent<saveData> ();
 		// Copies the reward file into PlayerPrefs before RewardActive reads the "dayRe" keys.
 		gameData.loadReward ();
@@ -36,7 +36,7 @@ public class reWardScript : MonoBehaviour {
 	/// </summary>
 	void RewardActive(){
 		rewardDay = PlayerPrefs.GetInt ("dayRe"+dayNo);
-		passDay = theMenuManger.passingDay;
+		passDay = theMenuManager.passingDay;
 		print(passDay);
 		if (passDay>=dayNo-1 && rewardDay == 0) {
 			activeObj.SetActive (true);
