@@ -10,13 +10,13 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/jobs.md, with the rules it rests on. Each test builds the example's scene on
-/// a fresh save folder and drives it with the example's commands.
+/// One test for each thing the game does, with the rules it rests on. Each test builds the example's
+/// scene on a fresh save folder and drives it with the example's commands.
 /// </summary>
-public class jobTests : IDisposable {
+public class archeryTests : IDisposable {
 	string folder = Directory.CreateTempSubdirectory ().FullName;
 
-	public jobTests () => archeryScene.build (folder);
+	public archeryTests () => archeryScene.build (folder);
 	public void Dispose () => Directory.Delete (folder, true);
 
 	void restart () => archeryScene.build (folder);
